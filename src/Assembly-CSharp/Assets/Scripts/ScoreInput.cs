@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class ScoreInput : MonoBehaviour {
+	public GameObject overallScoreObject;
+	public GameObject curScoreObject;
+	public GameObject multiScoreObject;
+}
