@@ -59,7 +59,7 @@ public static class Game
 			seconds = float.Parse(rest);
 		else
 			Press(words[0], rest);
-		for (int frame = 0; frame <= seconds / Host.step && !Application.quit; frame++)
+		for (int frame = 0; frame < seconds / Host.step && !Application.quit; frame++)
 			Host.Frame();
 	}
 

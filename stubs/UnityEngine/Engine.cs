@@ -442,14 +442,12 @@ namespace UnityEngine
 		static Dictionary<string, string> prefs;
 
 		static string folder { get { return Environment.GetEnvironmentVariable("CARMANIA_PREFS") ?? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "CarMania"); } }
+		static string file { get { return Path.Combine(folder, "PlayerPrefs.txt"); } }
 
 		static Dictionary<string, string> Prefs ()
 		{
 			if (prefs == null)
-			{
-				string file = Path.Combine(folder, "PlayerPrefs.txt");
 				prefs = File.Exists(file) ? File.ReadLines(file).Select(l => l.Split('\t')).ToDictionary(p => p[0], p => p[1]) : new Dictionary<string, string>();
-			}
 			return prefs;
 		}
 
@@ -457,7 +455,7 @@ namespace UnityEngine
 		{
 			Prefs()[key] = value;
 			Directory.CreateDirectory(folder);
-			File.WriteAllLines(Path.Combine(folder, "PlayerPrefs.txt"), prefs.Select(p => p.Key + "\t" + p.Value));
+			File.WriteAllLines(file, prefs.Select(p => p.Key + "\t" + p.Value));
 		}
 
 		public static string GetString (string key)
@@ -474,7 +472,8 @@ namespace UnityEngine
 		public static void DeleteAll ()
 		{
 			prefs = new Dictionary<string, string>();
-			File.Delete(Path.Combine(folder, "PlayerPrefs.txt"));
+			if (File.Exists(file))
+				File.Delete(file);
 		}
 	}
 
