@@ -139,7 +139,7 @@ public class MenuTests : Play
 		ObscuredPrefs.SetInt("IsAdsFree", 1);
 		GoogleMobileAd.asked.Clear();
 		Game.Start(down);
-		Host.Call(Find<MainMenu>(), typeof(MainMenu).GetMethod("Game_Quit"), null);
+		Find<MainMenu>().Game_Quit();
 		Assert.True(Application.quit);
 		Assert.Empty(GoogleMobileAd.asked);
 	}
@@ -165,7 +165,7 @@ public class MenuTests : Play
 		Do("Track_Previous", "Track_Previous", "Track_Previous");
 		Assert.Equal("TRAINING TRACK", Menu.label[49].text);
 		Do("Track_Next", "Track_Next");
-		Host.Call(Find<MainMenu>(), typeof(MainMenu).GetMethod("Track_Go"), null);
+		Find<MainMenu>().Track_Go();
 		Host.Frame();
 		Assert.Equal("90%", Menu.label[0].text);
 		Assert.True(Menu.windows[9].activeSelf);

@@ -13,7 +13,9 @@ using Object = UnityEngine.Object;
 // Plays the game through the start's own scenes, as a player types the commands
 public class Play
 {
-	protected static string down = "http://127.0.0.1:" + FreePort() + "/";
+	// the server down: its port held by a socket that does not listen
+	static Socket held = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
+	protected static string down = Down();
 
 	static Play ()
 	{
@@ -74,6 +76,12 @@ public class Play
 		for (int i = 0; i < 200 && !Listening(port); i++)
 			Thread.Sleep(10);
 		return "http://127.0.0.1:" + port + "/";
+	}
+
+	static string Down ()
+	{
+		held.Bind(new IPEndPoint(IPAddress.Loopback, 0));
+		return "http://127.0.0.1:" + ((IPEndPoint)held.LocalEndPoint).Port + "/";
 	}
 
 	static bool Listening (int port)
