@@ -23,10 +23,10 @@ public static class LeaderboardServer
 		{
 			HttpListenerContext context = listener.GetContext();
 			var form = HttpUtility.ParseQueryString(new StreamReader(context.Request.InputStream).ReadToEnd());
-			string id = form["id"], answer = "";
-			if (!scores.ContainsKey(form["track"] ?? ""))
-				scores[form["track"] ?? ""] = new Dictionary<string, string[]>();
-			Dictionary<string, string[]> track = scores[form["track"] ?? ""];
+			string id = form["id"], trackNum = form["track"] ?? "", answer = "";
+			if (!scores.ContainsKey(trackNum))
+				scores[trackNum] = new Dictionary<string, string[]>();
+			Dictionary<string, string[]> track = scores[trackNum];
 			// best first, a row: name, score, car, platform
 			List<string> ranking = track.OrderByDescending(s => int.Parse(s.Value[0])).Select(s => s.Key).ToList();
 			List<string> rows = ranking.Select(driver => drivers[driver] + "\t" + string.Join("\t", track[driver])).ToList();
