@@ -37,6 +37,8 @@ public static class Game
 		Host.build = level => Build(level, server);
 		Assets();
 		Host.Start();
+		Host.Frame();
+		Console.Write(Changes());
 		while (Application.loadedLevel != 1)
 			Host.Frame();
 	}
@@ -130,6 +132,7 @@ public static class Game
 		audioManager.TrackMusic = new AudioClip[3];
 		for (int i = 0; i < 3; i++)
 			audioManager.TrackMusic[i] = new AudioClip { name = "TrackMusic_" + i };
+		new GameObject("MainGameManager").AddComponent<MainGameManager>().player = (GameObject)Resources.Load("Prefabs/Cars/Car_0");
 	}
 
 	static void Menu (string server)

@@ -104,7 +104,7 @@ public class RaceTests : Play
 		ObscuredPrefs.SetInt("LastCarUsed", 1);
 		ObscuredPrefs.SetInt("LastPaintUsed", 2);
 		ObscuredPrefs.SetInt("LastDecalUsed", 3);
-		new GameObject("MainGameManager").AddComponent<MainGameManager>().player = (GameObject)Resources.Load("Prefabs/Cars/Car_0");
+		Host.Start();
 		Host.Frame();
 		GameObject player = Host.objects.Find(o => o.name == "Car_0");
 		Assert.Equal(-4.5f, player.transform.position.y);
