@@ -194,6 +194,12 @@ public class MenuTests : Play
 		Assert.Equal(new[] { 1, 1, 0 }, new[] { Pref("LastCarUsed"), Pref("LastPaintUsed"), Pref("LastDecalUsed") });
 		Do("Back_Button");
 		Assert.Equal("Car_Paints/Car_1_Color_1", Texture(Find<GarageManager>().garageCar, "_MainTex"));
+		// a look used on another car while one not owned is shown keeps none of the last car's looks
+		Do("Open_GarageWindow", "Garage_Car_Previous", "Garage_Car_Paint_Next", "Garage_Car_Decal_Use");
+		Assert.Equal(new[] { 0, 0, 0 }, new[] { Pref("LastCarUsed"), Pref("LastPaintUsed"), Pref("LastDecalUsed") });
+		Find<MainMenu>().moneyValue = 4000;
+		Do("Garage_Car_Decal_Next", "Garage_Car_Decal_Buy", "Garage_Car_Next", "Garage_Car_Decal_Next", "Garage_Car_Paint_Use");
+		Assert.Equal(new[] { 1, 0, 0 }, new[] { Pref("LastCarUsed"), Pref("LastPaintUsed"), Pref("LastDecalUsed") });
 	}
 
 	[Fact]

@@ -273,6 +273,10 @@ public class GarageManager : MonoBehaviour
             mainGUI.carPaintUseButton.SetActive(true);
 
             ObscuredPrefs.SetInt("LastPaintUsed", carPaintNum);
+            if (ObscuredPrefs.GetInt("LastCarUsed") != carNum)
+            {
+                ObscuredPrefs.SetInt("LastDecalUsed", 0);
+            }
             ObscuredPrefs.SetInt("LastCarUsed", carNum);
 
             if (carDecalBought[carNum][carDecalNum] == 1 && carBought[carNum] == 1)
@@ -289,6 +293,10 @@ public class GarageManager : MonoBehaviour
             garageCarBody.GetComponent<MeshRenderer>().material.SetTexture("_MainTex", Resources.Load("Car_Paints/Car_" + carNum + "_Color_" + carPaintNum) as Texture);
 
             ObscuredPrefs.SetInt("LastPaintUsed", carPaintNum);
+            if (ObscuredPrefs.GetInt("LastCarUsed") != carNum)
+            {
+                ObscuredPrefs.SetInt("LastDecalUsed", 0);
+            }
             ObscuredPrefs.SetInt("LastCarUsed", carNum);
 
             if (carDecalBought[carNum][carDecalNum] == 1 && carBought[carNum] == 1)
@@ -366,6 +374,10 @@ public class GarageManager : MonoBehaviour
             mainGUI.carDecalUseButton.SetActive(true);
 
             ObscuredPrefs.SetInt("LastDecalUsed", carDecalNum);
+            if (ObscuredPrefs.GetInt("LastCarUsed") != carNum)
+            {
+                ObscuredPrefs.SetInt("LastPaintUsed", 0);
+            }
             ObscuredPrefs.SetInt("LastCarUsed", carNum);
 
             if (carPaintBought[carNum][carPaintNum] == 1 && carBought[carNum] == 1)
@@ -382,6 +394,10 @@ public class GarageManager : MonoBehaviour
             garageCarBody.GetComponent<MeshRenderer>().material.SetTexture("_DecalTex", Resources.Load("Car_Decals/Car_" + carNum + "_Decal_" + carDecalNum) as Texture);
 
             ObscuredPrefs.SetInt("LastDecalUsed", carDecalNum);
+            if (ObscuredPrefs.GetInt("LastCarUsed") != carNum)
+            {
+                ObscuredPrefs.SetInt("LastPaintUsed", 0);
+            }
             ObscuredPrefs.SetInt("LastCarUsed", carNum);
 
             if (carPaintBought[carNum][carPaintNum] == 1 && carBought[carNum] == 1)
