@@ -84,7 +84,9 @@ public static class Game
 	static void Cross (string name)
 	{
 		GameObject trigger = Host.objects.Find(o => o.name == name && o.activeInHierarchy);
-		if (trigger.GetComponent<Collider>().enabled)
+		if (trigger == null)
+			Console.WriteLine("No trigger " + name);
+		else if (trigger.GetComponent<Collider>().enabled)
 			trigger.SendMessage("OnTriggerEnter", GameObject.FindWithTag("CarBody").GetComponent<Collider>(), SendMessageOptions.DontRequireReceiver);
 	}
 
