@@ -39,8 +39,8 @@ public class CameraManager : MonoBehaviour {
 			transform.position = Vector3.Lerp (transform.position, new Vector3(playerCar.transform.position.x, playerCar.transform.position.y + cDistance, playerCar.transform.position.z - Mathf.Clamp(cDistance - 25, 8, 25)),  4 * Time.deltaTime);
 			
 			//HUD Scores
-			tGUI.overallScore.text = Mathf.FloorToInt((float)tGUI.carControllerScript.myOverallScore).ToString();
-			tGUI.curScore.text = Mathf.FloorToInt((float)tGUI.carControllerScript.myCurScore).ToString();
+			tGUI.overallScore.text = Mathf.FloorToInt(tGUI.carControllerScript.myOverallScore).ToString();
+			tGUI.curScore.text = Mathf.FloorToInt(tGUI.carControllerScript.myCurScore).ToString();
 			tGUI.multiScore.text = "x" + ((int)tGUI.carControllerScript.myMultiplierScore / 100).ToString();
 			
 			if (tManager.trackNum != 0 && tGUI.asyncLoad == null && tGUI.countdownWindow.activeSelf == false) { //Only working for tracks for now

@@ -67,7 +67,7 @@ public class GarageManager : MonoBehaviour
             carBought[i] = ObscuredPrefs.GetInt("Car_Bought_" + i);
         }
 
-        mainGUI.label[39].text = "x" + ((int)carNum + 1).ToString();
+        mainGUI.label[39].text = "x" + (carNum + 1).ToString();
     }
 
     private void Init_Bought_Paints()
@@ -420,7 +420,7 @@ public class GarageManager : MonoBehaviour
             StartCoroutine("SwitchCarNext");
 
             mainGUI.label[33].text = LangManager.carNames[carNum];
-            mainGUI.label[39].text = "x" + ((int)carNum + 1).ToString();
+            mainGUI.label[39].text = "x" + (carNum + 1).ToString();
         }
     }
 
@@ -437,7 +437,7 @@ public class GarageManager : MonoBehaviour
             StartCoroutine("SwitchCarPrev");
 
             mainGUI.label[33].text = LangManager.carNames[carNum];
-            mainGUI.label[39].text = "x" + ((int)carNum + 1).ToString();
+            mainGUI.label[39].text = "x" + (carNum + 1).ToString();
         }
     }
 

@@ -4,7 +4,7 @@ public class MathFunc : MonoBehaviour {
 	
 
 	public static float Rounding(float value, int digits) {
-		float mult = Mathf.Pow(10,(float)digits);
+		float mult = Mathf.Pow(10,digits);
 		return Mathf.Round(value*mult) / mult;
 	}
 }

@@ -49,13 +49,13 @@ public class TrackManager : MonoBehaviour {
 
 
 		// Time Placement Reward
-		if (carSpawnManager.camera_Manager.myTime <= (int)timePlaces[trackNum][0]) {
+		if (carSpawnManager.camera_Manager.myTime <= timePlaces[trackNum][0]) {
 			moneyForTimeReward = timeReward[trackNum][0];
-		} else if (carSpawnManager.camera_Manager.myTime > (int)timePlaces[trackNum][0] && carSpawnManager.camera_Manager.myTime <= (int)timePlaces[trackNum][1]) {
+		} else if (carSpawnManager.camera_Manager.myTime > timePlaces[trackNum][0] && carSpawnManager.camera_Manager.myTime <= timePlaces[trackNum][1]) {
 			moneyForTimeReward = timeReward[trackNum][1];
-		} else if (carSpawnManager.camera_Manager.myTime > (int)timePlaces[trackNum][1] && carSpawnManager.camera_Manager.myTime <= (int)timePlaces[trackNum][2]) {
+		} else if (carSpawnManager.camera_Manager.myTime > timePlaces[trackNum][1] && carSpawnManager.camera_Manager.myTime <= timePlaces[trackNum][2]) {
 			moneyForTimeReward = timeReward[trackNum][2];
-		} else if (carSpawnManager.camera_Manager.myTime > (int)timePlaces[trackNum][2]) {
+		} else if (carSpawnManager.camera_Manager.myTime > timePlaces[trackNum][2]) {
 			moneyForTimeReward = timeReward[trackNum][3];
 		} 
 		tGUI.label[13].text = moneyForTimeReward.ToString();
