@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Net;
+using System.Net.NetworkInformation;
 using System.Net.Sockets;
 using System.Threading;
 using CodeStage.AntiCheat.ObscuredTypes;
@@ -84,17 +85,10 @@ public class Play
 		return "http://127.0.0.1:" + ((IPEndPoint)held.LocalEndPoint).Port + "/";
 	}
 
+	// read off the system, as a connection while HttpListener starts can crash it
 	static bool Listening (int port)
 	{
-		try
-		{
-			new TcpClient("127.0.0.1", port).Dispose();
-			return true;
-		}
-		catch (SocketException)
-		{
-			return false;
-		}
+		return Array.Exists(IPGlobalProperties.GetIPGlobalProperties().GetActiveTcpListeners(), endPoint => endPoint.Port == port);
 	}
 
 	static int FreePort ()
